@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+public enum skill { DOWN = 1, KAHAN, IMKY, NATUM }
+
 /// <summary>
 /// Collects two different skill picks from A/S/D/F, sends them to the player as one combo, then
 /// ignores keys until curCool passes skillCool.

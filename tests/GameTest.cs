@@ -1,0 +1,25 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one shared world, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts a fresh world with empty PlayerPrefs.</summary>
+public abstract class GameTest
+{
+    protected GameTest()
+    {
+        Host.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt");
+        File.Delete(Host.PrefsFile);
+        Host.NewWorld();
+        Host.NameLayer(8, "Map");
+    }
+
+    protected static void Hold(KeyCode key, int frames)
+    {
+        Host.Press(key);
+        Host.Step(frames);
+        Host.Release(key);
+    }
+}
