@@ -5,7 +5,7 @@ using Xunit;
 // The engine stand-in is one shared world, so tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts a fresh world with empty PlayerPrefs.</summary>
+/// <summary>Each test starts a fresh world with empty PlayerPrefs and the example's scenes.</summary>
 public abstract class GameTest
 {
     protected GameTest()
@@ -13,7 +13,7 @@ public abstract class GameTest
         Host.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt");
         File.Delete(Host.PrefsFile);
         Host.NewWorld();
-        Host.NameLayer(8, "Map");
+        Scenes.Register();
     }
 
     protected static void Hold(KeyCode key, int frames)
