@@ -67,11 +67,11 @@ public class AudioManager : MonoBehaviour
 
     void Load()
     {
-        // A key that was never saved reads as 0, and log10(0) is negative infinity in the mixer.
-        MasterVol = PlayerPrefs.GetFloat("MasterVol");
-        BGVol = PlayerPrefs.GetFloat("BGVol");
-        SFXVol = PlayerPrefs.GetFloat("SFXVol");
-        TypeVol = PlayerPrefs.GetFloat("TypeVol");
+        // A volume that was never saved reads as full (1), which is 0 dB in the mixer.
+        MasterVol = PlayerPrefs.GetFloat("MasterVol", 1f);
+        BGVol = PlayerPrefs.GetFloat("BGVol", 1f);
+        SFXVol = PlayerPrefs.GetFloat("SFXVol", 1f);
+        TypeVol = PlayerPrefs.GetFloat("TypeVol", 1f);
 
         masterSlider.value = MasterVol;
         BGSlider.value = BGVol;

@@ -88,9 +88,9 @@ public class Boss1Manager : MonoBehaviour
 
         curHp = Mathf.Clamp(curHp, 0, MaxHp);
 
-        if(curHp <= 0)
+        if(curHp <= 0 && !isDied)
         {
-            // Runs every frame while health stays at 0, so Die repeats each frame.
+            // isDied makes Die run once, so the death shake and the fade run to their end.
             Die();
             
         }
@@ -242,13 +242,12 @@ public class Boss1Manager : MonoBehaviour
         time = 0f;
         sprite.color = new Color(0f, 0f, 0f, 1f);
         Color alpha = sprite.color;
-        // Starts at alpha 1, which is set to 0 on the first step, so the loop stops after one
-        // frame.
+        // Fades from alpha 1 to 0; the loop ends once the sprite is clear.
         while(alpha.a > 0f)
         {
-            // With F_time 1, alpha goes from 0 to 1 over about one second.
+            // With F_time 1, alpha goes from 1 to 0 over about one second.
             time += (Time.deltaTime / F_time);
-            alpha.a = Mathf.Lerp(0, 1, time);
+            alpha.a = Mathf.Lerp(1, 0, time);
             sprite.color = alpha;
             yield return null;
         }

@@ -42,8 +42,8 @@ public class DieCanvas : MonoBehaviour
         SceneManager.LoadScene("Mainmenu");
         Time.timeScale = 1f;
         Destroy(dontDestroy);
-        // Quits after a short delay so the menu scene load is requested first.
-        Invoke(nameof(GameQuit_), 0.01f);
+        // Quits at once: the destroy above would cancel a delayed call on this screen.
+        GameQuit_();
     }
 
     void GameQuit_()

@@ -32,9 +32,8 @@ public class MainMenuPlayer : MonoBehaviour
             {
                 if (rayHit.distance < 0.6f)
                 {
-                    // Landing sets one jump, not two, so after the first landing the character has
-                    // a single jump until jumpCnt is reset elsewhere.
-                    jumpCnt = 1;
+                    // Landing gives both jumps back.
+                    jumpCnt = 2;
                 }
             }
         }

@@ -12,14 +12,32 @@ public abstract class GameTest
     {
         Host.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt");
         File.Delete(Host.PrefsFile);
+        Restart();
+    }
+
+    /// <summary>A new run of the game: everything but PlayerPrefs is forgotten.</summary>
+    protected static void Restart()
+    {
         Host.NewWorld();
         Scenes.Register();
     }
+
+    protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 
     protected static void Hold(KeyCode key, int frames)
     {
         Host.Press(key);
         Host.Step(frames);
         Host.Release(key);
+    }
+
+    protected static void Tap(KeyCode key) => Hold(key, 1);
+
+    /// <summary>Loads the tutorial and lets it settle on the ground.</summary>
+    protected static Player_Origin Tutorial()
+    {
+        Host.Load("tutorial");
+        Host.Step(5);
+        return Find<Player_Origin>();
     }
 }

@@ -22,7 +22,16 @@ namespace UnityEngine.SceneManagement
         internal static void Raise(Scene scene)
         {
             foreach (Action<Scene, LoadSceneMode> handler in sceneLoaded?.GetInvocationList() ?? new Delegate[0])
-                handler(scene, LoadSceneMode.Single);
+            {
+                try
+                {
+                    handler(scene, LoadSceneMode.Single);
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine($"sceneLoaded: {e}");
+                }
+            }
         }
 
         internal static void Reset() => sceneLoaded = null;
