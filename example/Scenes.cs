@@ -122,11 +122,11 @@ public static class Scenes
     /// <summary>The player with every Inspector reference set, its camera and its screens.</summary>
     public static Player_Origin Player(GameObject root)
     {
-        var player = Object("player_origin", root.transform, 0, 0.4f);
+        var player = Object("player_origin", root.transform, 0, 0.3f);
         player.tag = "Player";
         player.layer = 6;
         player.AddComponent<Rigidbody2D>();
-        Box(player, 0.6f, 0.8f);
+        Box(player, 0.6f, 0.6f);
         player.AddComponent<SpriteRenderer>();
         player.AddComponent<Animator>();
         var p = player.AddComponent<Player_Origin>();
@@ -137,7 +137,7 @@ public static class Scenes
         p.jumpPower = 7;
         p.downPower = 15;
         p.DashPower = 20;
-        p.wallchkDistance = 0.4f;
+        p.wallchkDistance = 0.45f;
         p.w_Layer = LayerMask.GetMask("Map");
         p.slipSpeed = 0.9f;
         p.wallJumpPower = 5;

@@ -38,6 +38,8 @@ public class PauseManager : MonoBehaviour
     }
     public void GoMenu() 
     {
+        // Unpaused first, or the player's Pause would set timeScale back to 0 before it is gone.
+        player.isPause = false;
         SceneManager.LoadScene("Mainmenu");
         Time.timeScale = 1;
         Destroy(dontDestroy);
