@@ -33,6 +33,26 @@ public abstract class GameTest
 
     protected static void Tap(KeyCode key) => Hold(key, 1);
 
+    /// <summary>Steps until the condition holds, at most the given frames.</summary>
+    protected static void StepUntil(System.Func<bool> done, int frames)
+    {
+        for (int i = 0; i < frames && !done(); i++) Host.Step();
+    }
+
+    protected static float X(Component c) => c.transform.position.x;
+    protected static float Y(Component c) => c.transform.position.y;
+
+    /// <summary>The tutorial with more objects in it.</summary>
+    protected static Player_Origin TutorialWith(System.Action more)
+    {
+        Host.AddScene("tutorial", () =>
+        {
+            Scenes.Tutorial();
+            more();
+        });
+        return Tutorial();
+    }
+
     /// <summary>Loads the tutorial and lets it settle on the ground.</summary>
     protected static Player_Origin Tutorial()
     {

@@ -4,20 +4,6 @@ using Xunit;
 
 public class PlayerTests : GameTest
 {
-    static float X(Component c) => c.transform.position.x;
-    static float Y(Component c) => c.transform.position.y;
-
-    /// <summary>The tutorial with more objects in it.</summary>
-    static Player_Origin TutorialWith(System.Action more)
-    {
-        Host.AddScene("tutorial", () =>
-        {
-            Scenes.Tutorial();
-            more();
-        });
-        return Tutorial();
-    }
-
     [Fact]
     public void ArrowsRunAndSpaceJumpsTwiceUntilLanding()
     {
