@@ -44,7 +44,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public float distance { get; internal set; }
-        public Vector2 point { get; internal set; }
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
@@ -99,7 +98,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; }
-        public GameObject gameObject => collider.gameObject;
 
         internal Collision2D(Collider2D other) { collider = other; }
     }
@@ -139,7 +137,7 @@ namespace UnityEngine
                     miss = near > far;
                 }
                 if (!miss && (best.collider == null || near < best.distance))
-                    best = new RaycastHit2D { collider = c, distance = near, point = origin + d * near };
+                    best = new RaycastHit2D { collider = c, distance = near };
             }
             return best;
         }

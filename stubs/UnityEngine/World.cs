@@ -85,7 +85,7 @@ namespace UnityEngine
 
         internal static void Keep(Object target)
         {
-            Transform t = (target as GameObject)?.transform ?? (target as Component)?.transform;
+            Transform t = ((GameObject)target).transform;
             while (t.parent != null) t = t.parent;
             t.gameObject.kept = true;
         }
