@@ -169,7 +169,7 @@ namespace UnityEngine
             root.transform.parent?.children.Remove(root.transform);
         }
 
-        internal static MethodInfo Method(Type type, string name, int parameters)
+        static MethodInfo Method(Type type, string name, int parameters)
         {
             if (methods.TryGetValue((type, name, parameters), out MethodInfo found)) return found;
             for (Type t = type; found == null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -197,11 +197,11 @@ namespace UnityEngine
         static void Report(MonoBehaviour s, string name, Exception e) =>
             Console.Error.WriteLine($"{s.GetType().Name}.{name} on \"{s.gameObject.name}\": {e}");
 
-        static void Broadcast(string message, params object[] args)
+        static void Broadcast(string message)
         {
             foreach (GameObject go in objects.ToArray())
                 foreach (MonoBehaviour s in Scripts(go))
-                    if (s.started && s.enabled && go.activeInHierarchy) Call(s, message, args);
+                    if (s.started && s.enabled && go.activeInHierarchy) Call(s, message);
         }
 
         /// <summary>Sends a physics message to the scripts of an active object.</summary>
