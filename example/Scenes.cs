@@ -141,6 +141,7 @@ public static class Scenes
         p.w_Layer = LayerMask.GetMask("Map");
         p.slipSpeed = 0.9f;
         p.wallJumpPower = 5;
+        p.isRight = 1;
         p.Dontdestroy = root;
         p.wallChk = Object("wallChk", player.transform).transform;
         p.respawnPos = Object("respawn", root.transform, 0, 1).transform;
@@ -198,6 +199,9 @@ public static class Scenes
         option.player = p;
         option.resolutionsDropdown = Child<Dropdown>(option.transform, "Resolution");
         option.fullscreenBtn = Child<Toggle>(option.transform, "FullScreen");
+        option.fullscreenBtn.isOn = true;
+        option.resolutionsDropdown.onValueChanged.AddListener(option.DropboxOptionChange);
+        option.fullscreenBtn.onValueChanged.AddListener(option.FullScreenChange);
         var pause = Object("Pause", canvas.transform).AddComponent<PauseManager>();
         pause.dontDestroy = root;
         pause.player = p;

@@ -56,6 +56,9 @@ public class EnemyTests : GameTest
         Assert.Equal("enemy_died", e.tag);
         Assert.False(e.GetComponent<BoxCollider2D>().enabled);
         Assert.True(e.anim.GetBool("isDied"));
+        Host.Step(20);
+        Assert.Equal(0, e.Hpbar.fillAmount);
+        Assert.Equal(new Color(1f, 0.5f, 0.5f), e.Hpbar_.color);
     }
 
     [Fact]

@@ -131,13 +131,16 @@ public class MenuTests : GameTest
         Assert.Equal(1, option.resolutionsDropdown.value);
 
         option.gameObject.SetActive(true);
-        option.DropboxOptionChange(0);
-        option.FullScreenChange(false);
+        Host.Step();
+        Assert.Equal(1920, Screen.width);
+        option.resolutionsDropdown.value = 0;
+        option.fullscreenBtn.isOn = false;
         Host.Step();
         Assert.Equal(1280, Screen.width);
         Assert.Equal(FullScreenMode.Windowed, Screen.fullScreenMode);
 
         Application.Quit();
+        Host.Step();
         Restart();
         option = Options();
         Assert.False(option.fullscreenBtn.isOn);

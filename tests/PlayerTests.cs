@@ -138,7 +138,6 @@ public class PlayerTests : GameTest
         Player_Origin p = Tutorial();
         var dummy = Find<Training>();
         var skills = Find<SkillManager>();
-        Hold(KeyCode.RightArrow, 3);
 
         Tap(KeyCode.A);
         Tap(KeyCode.S);
@@ -217,7 +216,7 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void AtZeroHpThePlayerDiesAndTheDieScreenQuitsAndSaves()
+    public void AtZeroHpThePlayerDiesAndTheDieScreenQuitsWithNothingOfItSaved()
     {
         Player_Origin p = Tutorial();
 
@@ -229,9 +228,11 @@ public class PlayerTests : GameTest
         Assert.True(p.DieCanvas.activeSelf);
 
         p.DieCanvas.GetComponent<DieCanvas>().GameQuit();
+        Host.Step();
         Assert.True(Host.QuitCalled);
-        Assert.Equal("No", PlayerPrefs.GetString("isNew"));
-        Assert.Equal(0, PlayerPrefs.GetInt("curMap"));
+        Assert.False(PlayerPrefs.HasKey("curHp"));
+        Restart();
+        Assert.Equal(100, Tutorial().curHp);
     }
 
     [Fact]
@@ -296,6 +297,7 @@ public class PlayerTests : GameTest
         Assert.Equal("Mainmenu", Host.Scene);
         Assert.Equal(1, Time.timeScale);
         pause.GameQuit();
+        Host.Step();
         Assert.True(Host.QuitCalled);
     }
 
@@ -312,6 +314,7 @@ public class PlayerTests : GameTest
         Assert.Equal("1-1", Host.Scene);
 
         Application.Quit();
+        Host.Step();
         Restart();
         Stage();
         p = Tutorial();

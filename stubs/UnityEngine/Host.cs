@@ -21,7 +21,7 @@ namespace UnityEngine
         /// <summary>The scene being played.</summary>
         public static string Scene => World.scene;
 
-        /// <summary>Whether Application.Quit was called.</summary>
+        /// <summary>Whether the game has quit: Application.Quit was called and its frame has ended.</summary>
         public static bool QuitCalled => World.quit;
 
         /// <summary>Registers what a scene holds; the builder runs at each load of that name.</summary>

@@ -62,8 +62,6 @@ namespace UnityEngine
 
         public bool activeSelf => active;
 
-        internal bool inAsset => transform.parent == null ? asset : transform.parent.gameObject.inAsset;
-
         public bool activeInHierarchy => !destroyed && active
             && (transform.parent == null ? !asset : transform.parent.gameObject.activeInHierarchy);
 

@@ -53,8 +53,8 @@ namespace UnityEngine
 
     public static class Application
     {
-        /// <summary>Sends OnApplicationQuit to every live script and ends the host's loop.</summary>
-        public static void Quit() => World.Quit();
+        /// <summary>Quits at the end of the frame, after its Destroys, and ends the host's loop.</summary>
+        public static void Quit() => World.quitting = true;
     }
 
     /// <summary>Kept in a file (the host may name it), so values last from one run to the next.</summary>

@@ -1,13 +1,35 @@
 // Stand-in for Unity's UI and TextMeshPro components: each keeps its values, nothing is drawn.
 // Written from how the game's scripts call them. Not Unity's or TextMeshPro's code.
+using System;
 using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.Events
+{
+    /// <summary>A control's change event: the scene wires its listeners, as Unity's Inspector does.</summary>
+    public class UnityEvent<T>
+    {
+        Action<T> listeners;
+
+        public void AddListener(Action<T> call) => listeners += call;
+
+        public void Invoke(T value) => listeners?.Invoke(value);
+    }
+}
 
 namespace UnityEngine.UI
 {
     public class Image : Behaviour
     {
-        public float fillAmount = 1f;
+        float fill = 1f;
         public Color color = Color.white;
+
+        /// <summary>Kept between 0 and 1.</summary>
+        public float fillAmount
+        {
+            get => fill;
+            set => fill = Mathf.Clamp(value, 0, 1);
+        }
     }
 
     public class Text : Behaviour
@@ -20,15 +42,41 @@ namespace UnityEngine.UI
         public float value;
     }
 
+    /// <summary>Setting isOn to a new value raises onValueChanged.</summary>
     public class Toggle : Behaviour
     {
-        public bool isOn;
+        bool on;
+        public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
+
+        public bool isOn
+        {
+            get => on;
+            set
+            {
+                if (on == value) return;
+                on = value;
+                onValueChanged.Invoke(value);
+            }
+        }
     }
 
+    /// <summary>Setting value to a new index raises onValueChanged.</summary>
     public class Dropdown : Behaviour
     {
         public List<OptionData> options = new List<OptionData>();
-        public int value;
+        int index;
+        public UnityEvent<int> onValueChanged = new UnityEvent<int>();
+
+        public int value
+        {
+            get => index;
+            set
+            {
+                if (index == value) return;
+                index = value;
+                onValueChanged.Invoke(value);
+            }
+        }
 
         public void RefreshShownValue() { }
 

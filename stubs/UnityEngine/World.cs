@@ -23,7 +23,7 @@ namespace UnityEngine
         internal static int frame;
         internal static double time;
         static double fixedTime;
-        internal static bool inFixed, building, quit;
+        internal static bool inFixed, building, quitting, quit;
         internal static string scene = "", pendingScene;
 
         sealed class Invocation
@@ -248,7 +248,10 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour owner) => invokes.RemoveAll(i => i.owner == (object)owner);
 
-        /// <summary>One frame: FixedUpdate and physics, Update, coroutines and Invokes, LateUpdate, Destroys, scene load.</summary>
+        /// <summary>
+        /// One frame: FixedUpdate and physics, Update, coroutines and Invokes, LateUpdate, Destroys,
+        /// then a requested quit or a scene load.
+        /// </summary>
         internal static void Frame()
         {
             frame++;
@@ -286,7 +289,8 @@ namespace UnityEngine
                 destroys.Remove(d);
                 DestroyNow(d.go);
             }
-            if (pendingScene != null) LoadNow(pendingScene);
+            if (quitting) Quit();
+            else if (pendingScene != null) LoadNow(pendingScene);
         }
 
         /// <summary>
@@ -308,12 +312,14 @@ namespace UnityEngine
             SceneManager.Raise(new Scene(name));
         }
 
-        internal static void Quit()
+        /// <summary>OnApplicationQuit goes to every script of an active object, enabled or not.</summary>
+        static void Quit()
         {
             quit = true;
+            pendingScene = null;
             foreach (GameObject go in objects.ToArray())
-                foreach (MonoBehaviour s in Scripts(go))
-                    if (!go.inAsset) Call(s, "OnApplicationQuit");
+                if (go.activeInHierarchy)
+                    foreach (MonoBehaviour s in Scripts(go)) Call(s, "OnApplicationQuit");
         }
 
         internal static void Reset()
@@ -325,7 +331,7 @@ namespace UnityEngine
             builders.Clear();
             frame = 0;
             time = fixedTime = 0;
-            inFixed = building = quit = false;
+            inFixed = building = quitting = quit = false;
             scene = "";
             pendingScene = null;
             Time.timeScale = 1f;
