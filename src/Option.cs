@@ -112,6 +112,8 @@ public class Option : MonoBehaviour
     #endregion
     public void Return()
     {
+        // Saved on closing too: a hidden panel gets no OnApplicationQuit.
+        Save();
         gameObject.SetActive(false);
     }
 

@@ -144,12 +144,12 @@ public class Player_Origin : MonoBehaviour
             CheckChangePosition();
 
             // While plunging or touching a wall, normal jump, move, attack and skills are locked;
-            // wall jumps are handled in FixedUpdate instead.
+            // wall jumps are handled in FixedUpdate instead, and their push is not cut short.
             if (!isSkillDown && !isWall)
             {
-                Jump();
                 if (!isWallJump)
                 {
+                    Jump();
                     Move();
                     Attack();
                     Skill();
@@ -194,7 +194,7 @@ public class Player_Origin : MonoBehaviour
                 // wallJumpPower 5 gives (-5, 10) when facing right.
                 rigid.velocity = new Vector2(-isRight * wallJumpPower, 2f * wallJumpPower);
 
-                // For 0.3 s Update skips Move, so arrow input cannot cancel the push off the wall.
+                // For 0.3 s Update skips Jump and Move, so no key can cancel the push off the wall.
                 Invoke("FreezeX", 0.3f);
             }
 

@@ -49,14 +49,15 @@ public class Type_Effect : MonoBehaviour
 
     void Effecting()
     {
+        msgText.text += targetMsg[index];
+        effectSource.Play();
+        index++;
+        // The typing ends with its last character.
         if (index == targetMsg.Length)
         {
             EffectEnd();
             return;
         }
-        msgText.text += targetMsg[index];
-        effectSource.Play();
-        index++;
         Invoke("Effecting", interval);
     }
 

@@ -139,7 +139,8 @@ public class MenuTests : GameTest
         Assert.Equal(1280, Screen.width);
         Assert.Equal(FullScreenMode.Windowed, Screen.fullScreenMode);
 
-        Application.Quit();
+        option.Return();
+        option.player.PauseCanvas.GetComponent<PauseManager>().GameQuit();
         Host.Step();
         Restart();
         option = Options();
@@ -184,6 +185,10 @@ public class MenuTests : GameTest
         Assert.Equal("밝은 달이 떠있던 날이었어요", type.msgText.text);
         Tap(KeyCode.Space);
         Assert.True(type.storyImg[1].activeSelf && !type.storyImg[0].activeSelf);
+        StepUntil(() => type.msgText.text == "유령이 아닌 존재가 이 세상에 나타났어요", 100);
+        Tap(KeyCode.Space);
+        Host.Step();
+        Assert.Equal("?", type.msgText.text);
 
         for (int talk = 0; talk < 2; talk++)
         {

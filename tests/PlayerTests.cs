@@ -24,7 +24,7 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void HoldingSpaceAgainstAWallJumpsAwayAndWithoutItThePlayerSlides()
+    public void AgainstAWallThePlayerSlidesAndATappedSpaceJumpsAway()
     {
         Player_Origin p = TutorialWith(() =>
         {
@@ -34,18 +34,19 @@ public class PlayerTests : GameTest
             Scenes.Box(wall, 0.5f, 10);
         });
 
-        Host.Press(KeyCode.Space);
-        Hold(KeyCode.LeftArrow, 12);
-        Host.Release(KeyCode.Space);
-        Assert.True(p.isWallJump);
-        Assert.True(X(p) > -0.85f);
-
-        Hold(KeyCode.LeftArrow, 40);
-        Host.Step(20);
+        Tap(KeyCode.Space);
+        Hold(KeyCode.LeftArrow, 15);
+        Host.Step(10);
         Assert.True(p.isWall);
-        float y = Y(p);
+        float x = X(p), y = Y(p);
         Host.Step(5);
         Assert.InRange(y - Y(p), 0.05f, 0.3f);
+
+        y = Y(p);
+        Tap(KeyCode.Space);
+        Host.Step(5);
+        Assert.True(X(p) > x + 0.3f);
+        Assert.True(Y(p) > y + 0.3f);
     }
 
     [Fact]
