@@ -67,7 +67,7 @@ public class Boss1Manager : MonoBehaviour
         {
             Hpbar.fillAmount = hFraction;
          
-            // lerpTime is never reset here, so later drains start further along the curve.
+            // Damaged resets lerpTime, so each drain eases in from the start.
             lerpTime += Time.deltaTime;
             float percentComplete = lerpTime / chipSpeed;
             percentComplete = percentComplete * percentComplete;
@@ -183,6 +183,7 @@ public class Boss1Manager : MonoBehaviour
     /// </summary>
     IEnumerator Damaged(float damage)
     {
+        lerpTime = 0f;
         curHp -= damage;
         GameObject TxtClone = Instantiate(hudDamagetxt, transform.position + new Vector3(0,0,-1f), Quaternion.identity);
         TxtClone.GetComponent<DamageTxt>().damage = damage;

@@ -180,6 +180,8 @@ public class Enemy : MonoBehaviour
 
     IEnumerator Damaged(float damage)
     {
+        // Each hit starts the trailing bar's ease again.
+        lerpTime = 0f;
         curHp -= damage;
         GameObject TxtClone =Instantiate(hudDamagetxt, transform.position + new Vector3(0,0,1f), Quaternion.identity);
         TxtClone.GetComponent<DamageTxt>().damage = damage;

@@ -30,7 +30,14 @@ public class FadeOut : MonoBehaviour
         SceneManager.sceneLoaded -= OnSceneLoaded;
     }
 
-    public void Fade() => StartCoroutine("FadeFlow");
+    /// <summary>
+    /// A running fade is replaced, so the first scene's load and Start don't fade twice as fast.
+    /// </summary>
+    public void Fade()
+    {
+        StopCoroutine("FadeFlow");
+        StartCoroutine("FadeFlow");
+    }
     
 
     IEnumerator FadeFlow()

@@ -14,8 +14,13 @@ public class Mapmanager : MonoBehaviour
         // Recount lights whenever a scene loads; the exit opens when this reaches zero.
         count = GameObject.FindGameObjectsWithTag("streetLight").Length;
         portal = GameObject.Find("portal");
-        // Scenes without a "portal" object have no exit, so this manager removes itself.
-        if (portal == null) Destroy(gameObject);
+        // Scenes without a "portal" object have no exit, so this manager removes itself; it is
+        // disabled first, as its Update would still run with no portal until the destroy.
+        if (portal == null)
+        {
+            enabled = false;
+            Destroy(gameObject);
+        }
     }
     private void OnEnable()
     {

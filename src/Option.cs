@@ -91,7 +91,13 @@ public class Option : MonoBehaviour
     }
     void resolutionChange()
     {
-        // With no 60 Hz modes the list is empty and this indexing throws.
+        // With no 60 Hz modes the list is empty, so only the screen mode is applied, at the
+        // current size.
+        if (Resolutions.Count == 0)
+        {
+            Screen.SetResolution(Screen.width, Screen.height, screenMode);
+            return;
+        }
         Screen.SetResolution(Resolutions[resolutionNum].width, Resolutions[resolutionNum].height, screenMode);
     //스크린.해상도설정(번호가 뽑은 해상도 width, 번호가 뽑은 해상도 height, 스크린모드) 
     }

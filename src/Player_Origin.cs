@@ -196,6 +196,8 @@ public class Player_Origin : MonoBehaviour
 
                 // For 0.3 s Update skips Jump and Move, so no key can cancel the push off the wall.
                 Invoke("FreezeX", 0.3f);
+                // Further physics steps before Update checks the wall again give no more jumps.
+                isWall = false;
             }
 
             else
@@ -733,7 +735,8 @@ public class Player_Origin : MonoBehaviour
 
     void OnApplicationQuit()
     {
-        if (isNew == "No")
+        // A dead player saves nothing, or its 0 HP would kill it again at the next start.
+        if (isNew == "No" && !isDie)
         {
             Save();
         }

@@ -14,6 +14,7 @@ public class Stone : MonoBehaviour
     public float chipSpeed;
     private float shakeTime;
     private float shakeIntensity;
+    private Vector3 startPos;
     private SpriteRenderer sprite;
     private AudioSource audio;
 
@@ -21,6 +22,7 @@ public class Stone : MonoBehaviour
     {
         sprite = GetComponent<SpriteRenderer>();
         audio = GetComponent<AudioSource>();
+        startPos = transform.position;
     }
 
     void Update()
@@ -70,6 +72,8 @@ public class Stone : MonoBehaviour
     /// </summary>
     private IEnumerator Damaged(float damage)
     {
+        // Each hit starts the trailing bar's ease again.
+        lerpTime = 0f;
         curHp -= damage;
         ShakeStone(0.2f, 0.1f);
         audio.Play();
@@ -91,8 +95,8 @@ public class Stone : MonoBehaviour
 
     IEnumerator StoneShake()
     {
-        // When the shake ends, the stone goes back to where this run began.
-        Vector3 startPos = transform.position;
+        // When the shake ends, the stone goes back to where it stood at Awake, even if a new hit
+        // restarted the shake midway.
         while (shakeTime > 0f)
         {
             transform.position = startPos + Random.insideUnitSphere * shakeIntensity;

@@ -98,6 +98,8 @@ public class Training : MonoBehaviour
 
     IEnumerator Damaged(float damage)
     {
+        // Each hit starts the trailing bar's ease again; reSpawn does the same for the heal.
+        lerpTime = 0f;
         curHp -= damage;
         // The popup spawns 1 unit further along z than the dummy.
         Instantiate(hudDamagetxt, transform.position + new Vector3(0,0,1), Quaternion.identity).GetComponent<DamageTxt>().damage = (float)damage;
@@ -121,6 +123,7 @@ public class Training : MonoBehaviour
 
     void reSpawn()
     {
+        lerpTime = 0f;
         curHp = maxHp;
         curCool = maxCool;
         timer.gameObject.SetActive(false);

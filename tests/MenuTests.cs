@@ -153,6 +153,13 @@ public class MenuTests : GameTest
         Host.Step();
         Assert.False(PlayerPrefs.HasKey("isNew"));
         Assert.Equal("tutorial", Host.Scene);
+
+        Restart();
+        Host.SetDisplayModes(new Resolution { width = 1920, height = 1080, refreshRate = 144 });
+        option = Tutorial().DieCanvas.GetComponent<DieCanvas>().Option.GetComponent<Option>();
+        option.gameObject.SetActive(true);
+        Host.Step();
+        Assert.Equal(FullScreenMode.Windowed, Screen.fullScreenMode);
     }
 
     [Fact]

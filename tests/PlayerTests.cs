@@ -233,7 +233,16 @@ public class PlayerTests : GameTest
         Assert.True(Host.QuitCalled);
         Assert.False(PlayerPrefs.HasKey("curHp"));
         Restart();
-        Assert.Equal(100, Tutorial().curHp);
+        p = Tutorial();
+        Assert.Equal(100, p.curHp);
+
+        p.Damaged(100);
+        Host.Step();
+        Tap(KeyCode.Escape);
+        p.PauseCanvas.GetComponent<PauseManager>().GameQuit();
+        Host.Step();
+        Restart();
+        Assert.False(Tutorial().isDie);
     }
 
     [Fact]

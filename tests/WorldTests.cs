@@ -143,8 +143,10 @@ public class WorldTests : GameTest
         Assert.Null(GameObject.Find("DamageTxt"));
         Assert.Equal("4", dummy.timer.text);
 
-        Host.Step(200);
+        StepUntil(() => dummy.tag == "training", 200);
         Assert.Equal("training", dummy.tag);
+        Host.Step();
+        Assert.True(dummy.Hpbar.fillAmount < 0.5f);
         Assert.Equal(100, dummy.curHp);
         Assert.False(dummy.timer.gameObject.activeSelf);
     }
@@ -176,6 +178,11 @@ public class WorldTests : GameTest
         Host.Step(20);
         Assert.Equal(0.8f, X(stone));
 
+        Host.Step(40);
+        float back = stone.Hpbar_.fillAmount;
+        stone.StartCoroutine("Damaged", stone.curHp / 2);
+        Host.Step();
+        Assert.True(stone.Hpbar_.fillAmount > (back + stone.Hpbar.fillAmount) / 2);
         Tap(KeyCode.LeftControl);
         Host.Step(2);
         Assert.Null(GameObject.Find("Stone"));
@@ -230,7 +237,7 @@ public class WorldTests : GameTest
 
         Hold(KeyCode.RightArrow, 33);
         Assert.Null(GameObject.Find("spark"));
-        Assert.Equal(0, panel.color.a);
+        Assert.InRange(panel.color.a, 0.1f, 0.4f);
         Tap(KeyCode.LeftControl);
         Host.Step();
         var number = GameObject.Find("DamageTxt").GetComponent<TMPro.TextMeshPro>();
