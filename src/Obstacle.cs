@@ -38,7 +38,7 @@ public class Obstacle : MonoBehaviour
         {
            if(type == Type.thorn) { collision.GetComponent<Player_Origin>().Damaged(Damage); }
             // A bomb hits once, leaves an Explosion instance and removes itself.
-            if (type == Type.Bomb) { collision.GetComponent<Player_Origin>().Damaged(Damage); GameObject effect = Instantiate(Explosion, transform.position, Quaternion.identity); Destroy(this.gameObject); }
+            if (type == Type.Bomb) { collision.GetComponent<Player_Origin>().Damaged(Damage); Instantiate(Explosion, transform.position, Quaternion.identity); Destroy(this.gameObject); }
         }
     }
     private void OnTriggerStay2D(Collider2D collision)

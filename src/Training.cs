@@ -102,7 +102,7 @@ public class Training : MonoBehaviour
         lerpTime = 0f;
         curHp -= damage;
         // The popup spawns 1 unit further along z than the dummy.
-        Instantiate(hudDamagetxt, transform.position + new Vector3(0,0,1), Quaternion.identity).GetComponent<DamageTxt>().damage = (float)damage;
+        Instantiate(hudDamagetxt, transform.position + new Vector3(0,0,1), Quaternion.identity).GetComponent<DamageTxt>().damage = damage;
         sprite.color = Color.red;
         isHit = true;
         Hit_PS.Play();
