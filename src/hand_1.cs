@@ -8,24 +8,24 @@ public class hand_1 : MonoBehaviour
     {
         if (collision.tag == "enemy")
         {
-            Enemy enemytemp = collision.GetComponent<Enemy>();
-            enemytemp.HitPos = player.transform.position;
+            Enemy enemy = collision.GetComponent<Enemy>();
+            enemy.HitPos = player.transform.position;
             // Float Random.Range includes both ends, so a damage of 10 gives 7 to 14. Each target
             // must have a coroutine named Damaged taking one float.
-            enemytemp.StartCoroutine("Damaged",Random.Range(damage-3f, damage +4f));
+            enemy.StartCoroutine("Damaged",Random.Range(damage-3f, damage +4f));
             player.curSta += 5;
         }
         if(collision.tag == "training")
         {
-            Training temp = collision.GetComponent<Training>();
-            temp.StartCoroutine("Damaged", Random.Range(damage - 3f, damage + 4f));
+            Training training = collision.GetComponent<Training>();
+            training.StartCoroutine("Damaged", Random.Range(damage - 3f, damage + 4f));
             player.curSta += 5;
         }
         if (collision.tag == "Stone")
         {
             // Stone hits give no stamina; enemy, training and boss hits give 5.
-            Stone temp = collision.GetComponent<Stone>();
-            temp.StartCoroutine("Damaged", Random.Range(damage - 3f, damage + 4f));
+            Stone stone = collision.GetComponent<Stone>();
+            stone.StartCoroutine("Damaged", Random.Range(damage - 3f, damage + 4f));
         }
         if (collision.tag == "Boss")
         {
