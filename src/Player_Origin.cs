@@ -90,12 +90,7 @@ public class Player_Origin : MonoBehaviour
     [Space(20f)]
     public GameObject[] Skill_;
 
-    [Space(5f)] [Space(10f)] [Header("Sounds")] public AudioSource WalkSnd;
-    [Space(5f)] [Space(10f)] [Header("Sounds")] public AudioSource JumpSnd;
-    [Space(5f)] [Space(10f)] [Header("Sounds")] public AudioSource DashSnd;
-    [Space(5f)] [Space(10f)] [Header("Sounds")] public AudioSource AttackSnd;
-    [Space(5f)] [Space(10f)] [Header("Sounds")] public AudioSource HealSnd;
-    [Space(5f)] [Space(10f)] [Header("Sounds")] public AudioSource HitSnd;
+    [Space(5f)] [Space(10f)] [Header("Sounds")] public AudioSource WalkSnd, JumpSnd, DashSnd, AttackSnd, HealSnd, HitSnd;
 
     void Awake()
     {
